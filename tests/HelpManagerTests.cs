@@ -39,6 +39,19 @@ namespace Help.Tests
 		}
 
 		[Fact]
+		public void LoadListsATopicOnceWithOrWithoutAnEndTag()
+		{
+			var indexfile = Path.GetTempFileName();
+			File.WriteAllText(indexfile, "<help><chapter title=\"Editor\" filename=\"editor.html\">"
+				+ "<topic title=\"Opening files\" filename=\"open.html\"/>"
+				+ "<topic title=\"Saving files\" filename=\"save.html\"></topic></chapter></help>");
+			HelpManager.Load(indexfile);
+			File.Delete(indexfile);
+
+			Assert.Equal(new[] { "Opening files", "Saving files" }, HelpManager.Chapters.Single().Topics.Select(x => x.Title));
+		}
+
+		[Fact]
 		public void SearchTitleMatchesPartOfATitleIgnoringCase()
 		{
 			var result = HelpManager.SearchTitle("SEARCH", LoadShipped());

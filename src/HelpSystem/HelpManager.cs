@@ -87,11 +87,7 @@ namespace Help.HelpSystem
 						break;
 
 					case XmlNodeType.EndElement:
-						if (xmlreader.Name == "topic")
-						{
-							helpChapter.Topics.Add(helpTopic);
-						}
-						else if (xmlreader.Name == "chapter")
+						if (xmlreader.Name == "chapter")
 						{
 							// A chapter is added only at its end tag, so a self-closing chapter
 							// element is never listed.
