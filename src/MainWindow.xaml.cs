@@ -229,10 +229,14 @@ namespace Help
 
 		private void webBrowser_Navigated(object sender, NavigationEventArgs e)
 		{
-			// Leaving the page ends a page search and switches the toolbar back to Search.
+			// Leaving the page ends a page search and switches the toolbar back to Search. The saved
+			// markup belongs to the page left, so it is not written into the new one.
 			if (searchLastType == 3)
 			{
-				bClear_Click(this, new RoutedEventArgs());
+				searchLastType = -1;
+				bClear.Visibility = Visibility.Hidden;
+				bSearch.Visibility = Visibility.Visible;
+				textSearch.Clear();
 			}
 			bBrowseBack.IsEnabled = webBrowser.CanGoBack;
 			bBrowseForward.IsEnabled = webBrowser.CanGoForward;

@@ -39,11 +39,11 @@ namespace Help.Tests
 		}
 
 		[Fact]
-		public void LoadListsATopicOnceWithOrWithoutAnEndTag()
+		public void LoadListsATopicOnceWithAnEndTagOrAChildElement()
 		{
 			var indexfile = Path.GetTempFileName();
 			File.WriteAllText(indexfile, "<help><chapter title=\"Editor\" filename=\"editor.html\">"
-				+ "<topic title=\"Opening files\" filename=\"open.html\"/>"
+				+ "<topic title=\"Opening files\" filename=\"open.html\"><keyword/></topic>"
 				+ "<topic title=\"Saving files\" filename=\"save.html\"></topic></chapter></help>");
 			HelpManager.Load(indexfile);
 			File.Delete(indexfile);

@@ -44,6 +44,7 @@ namespace Help.HelpSystem
 						{
 							isTopic = true;
 							helpTopic = new HelpTopic();
+							helpChapter.Topics.Add(helpTopic);
 						}
 
 						while (xmlreader.MoveToNextAttribute())
@@ -78,11 +79,6 @@ namespace Help.HelpSystem
 									}
 									break;
 							}
-						}
-
-						if (isTopic)
-						{
-							helpChapter.Topics.Add(helpTopic);
 						}
 						break;
 
