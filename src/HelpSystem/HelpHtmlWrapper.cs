@@ -5,15 +5,15 @@ namespace Help.HelpSystem
 {
 	public static class HelpHtmlWrapper
 	{
-		public static void Find(object Document, string text)
+		public static void Find(object document, string text)
 		{
-			var document = Document as IHTMLDocument2;
-			if (document == null || document.body == null || text == "")
+			var d = document as IHTMLDocument2;
+			if (d == null || d.body == null || text == "")
 			{
 				return;
 			}
 
-			string bodyHtml = document.body.innerHTML;
+			string bodyHtml = d.body.innerHTML;
 			string highlighter = "";
 
 			// A match is wrapped only when the next '<' does not come after the next '>', so text
@@ -35,7 +35,7 @@ namespace Help.HelpSystem
 
 				currentIndex = bodyHtml.IndexOf(text, currentIndex + 1, StringComparison.CurrentCultureIgnoreCase);
 			}
-			document.body.innerHTML = bodyHtml;
+			d.body.innerHTML = bodyHtml;
 		}		
 
 		/// <summary>
